@@ -15,7 +15,7 @@ public class GetJSON : MonoBehaviour {
     string AndroidAppID = CommonADS.ANDROIDAppID;
     string AndroidAppVersion = CommonADS.ANDROIDAppVersion;
 
-    string URL_BASE = "https://ads.example/publi/";
+    public string URL_BASE = "https://ads.example/publi/";
 
     string urlRedes;
     string urlPubli;
