@@ -71,8 +71,8 @@ public class GetJSON : MonoBehaviour {
             yield return wwwInters;
 
             myJSON = JSON.Parse(wwwInters.text);
-            // numBanners and numRedes are never set here, so they stay 0.
             numInters = myJSON["numInters"].AsInt;
+            numBanners = myJSON["numBanners"].AsInt;
         }
 
         urlRedes = URL_BASE + "redes.json";
@@ -97,7 +97,7 @@ public class GetJSON : MonoBehaviour {
            
 
             redesJSON = JSON.Parse(wwwRedes.text);
-            // Uses numRedes, which stays 0 here, so the list comes out empty.
+            numRedes = redesJSON["numRedes"].AsInt;
             redes = new string[numRedes];
             for (int i = 0; i < numRedes; i++)
             {
@@ -128,7 +128,7 @@ public class GetJSON : MonoBehaviour {
         string x = myJSON["banners"][bannerActual.ToString()];
 
         bannerActual += 1;
-        // With numBanners at 0, this always resets to 0, so the first banner is always returned.
+        // Cycles through numBanners entries, as getInterstitial does through numInters.
         if(bannerActual >= numBanners)
         {
             bannerActual = 0;
