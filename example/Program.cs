@@ -45,6 +45,7 @@ public static class Program
         PlayerPrefs.SetInt("monedasTotales", PlayerPrefs.GetInt("monedasTotales") + 2000);
         tienda = Escenas.CrearTienda();
         PlayerLoop.Step();
+        Console.WriteLine("== Shop again: coins " + tienda.monedasTotalesText.text);
         tienda.botonPelosPulsado();
         tienda.peloPulsado(2);
         tienda.comprarPulsado();

@@ -91,8 +91,9 @@ public class SwipeControl : MonoBehaviour {
         nivelActualText2.text = "Level " + nivel;
         nivelTotal = PlayerPrefs.GetInt("nivelTotal", 0);
         arrayOfIntsRecibido = new int[60];
-        // The value read here replaces the 60-slot array made above, so the level index later used
-        // in PartidaGanada must fit the stored array's length.
+        // A stored array replaces the 60 slots made above; on a first run nothing is stored and the
+        // level keeps them.
+        if (PlayerPrefsX.GetIntArray("EstrellasArray").Length > 0)
         arrayOfIntsRecibido = PlayerPrefsX.GetIntArray("EstrellasArray");
         monedasTotalesText.text = string.Empty + PlayerPrefs.GetInt("monedasTotales", 0);
         monedasTotales = PlayerPrefs.GetInt("monedasTotales",0);
@@ -360,6 +361,7 @@ public class SwipeControl : MonoBehaviour {
         }
         else
         {
+            returnBallLanzado = true;       // Tambien en el ultimo tiro, para que el crono no compruebe la partida otra vez
             numTirosText.text = string.Empty + 0;
 
             StartCoroutine(compruebaPartida());

@@ -109,6 +109,7 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) => enEscena.FirstOrDefault(g => g.activeSelf && g.tag == tag);
+        public static GameObject Find(string name) => enEscena.FirstOrDefault(g => g.activeSelf && g.name == name);
 
         /// <summary>
         /// Calls the named method on every script of the object; the host delivers physics events this way.
