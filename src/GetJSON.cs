@@ -41,12 +41,13 @@ public class GetJSON : MonoBehaviour {
     // Use this for initialization
     void Awake(){
 
-        // Any later copy destroys its own object, so only the first instance stays.
+        // Any later copy destroys its own object before it subscribes, so only the first instance stays.
         if (instance == null)
         {
             instance = this;
         }else if(instance != this){
             Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad (this.gameObject);

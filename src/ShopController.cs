@@ -212,8 +212,8 @@ void Update(){
 		}
 	}
 /// <summary>
-/// Resets every tab icon and bar, then reapplies the equipped look. Switching tabs therefore
-/// discards any unbought preview.
+/// Resets every tab icon and bar, hides buy and equip, then reapplies the equipped look. Switching
+/// tabs therefore discards any unbought preview.
 /// </summary>
 void desactivaBarras(){
 		Sprite tempSprite;
@@ -227,6 +227,8 @@ void desactivaBarras(){
 		barraSkins.SetActive (false);
 		barraPelos.SetActive (false);
 		barraCamisetas.SetActive (false);
+		comprar.SetActive (false);
+		equipar.SetActive (false);
 		compruebaEquipado ();
 	}
 

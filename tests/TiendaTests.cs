@@ -65,6 +65,7 @@ public class TiendaTests : Escena
         var tienda = Abrir();
         tienda.skinPulsado(3);
         tienda.botonPelosPulsado();
+        Assert.False(tienda.comprar.activeSelf || tienda.equipar.activeSelf);
 
         Assert.Equal(new[] { false, true, false }, new[] { tienda.barraSkins, tienda.barraPelos, tienda.barraCamisetas }.Select(b => b.activeSelf));
         Assert.Equal(new[] { "cuerpo_off", "pelo_on", "ropa_off" }, new[] { tienda.botSkin, tienda.bothair, tienda.botRopa }.Select(b => b.image.sprite.name));
