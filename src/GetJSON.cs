@@ -41,7 +41,8 @@ public class GetJSON : MonoBehaviour {
     // Use this for initialization
     void Awake(){
 
-        // Any later copy destroys its own object before it subscribes, so only the first instance stays.
+        // Any later copy destroys its own object before it subscribes, so only the first instance
+        // stays.
         if (instance == null)
         {
             instance = this;
