@@ -143,7 +143,7 @@ public class SwipeControl : MonoBehaviour {
 
             // Takes the star image by child index 4 under the bar's parent, so reordering those
             // children changes which image gets the sprite.
-            Image im = barraPuntos.transform.parent.GetChild(4).gameObject.GetComponent<Image>() as Image ;
+            Image im = barraPuntos.transform.parent.GetChild(4).gameObject.GetComponent<Image>();
 
             if(puntos == 2)
             {
@@ -264,10 +264,8 @@ public class SwipeControl : MonoBehaviour {
 			return;
 
 		//Obtenemos en globales las 2 ultimas posiciones
-		List<Vector2> arrayAuxiliarCoord = new List<Vector2>(arrayOfpos);
-		
-		fp = new Vector3(arrayAuxiliarCoord[arrayAuxiliarCoord.Count-2].x, arrayAuxiliarCoord[arrayAuxiliarCoord.Count-2].y, 0);
-		lp = new Vector3(arrayAuxiliarCoord[arrayAuxiliarCoord.Count-1].x, arrayAuxiliarCoord[arrayAuxiliarCoord.Count-1].y, 0);
+		fp = new Vector3(arrayOfpos[arrayOfpos.Count-2].x, arrayOfpos[arrayOfpos.Count-2].y, 0);
+		lp = new Vector3(arrayOfpos[arrayOfpos.Count-1].x, arrayOfpos[arrayOfpos.Count-1].y, 0);
 		
 		// Para aplicar el 'EFECTO' en la dirección horizontal
 		//le añadimos el trazado ya no es solo el swipe lo que importa, vamos a tener en cuenta el trazado del swipe, para añadirle curvatura, slerp en el eje X, Y al Balon
