@@ -216,13 +216,9 @@ void Update(){
 /// tabs therefore discards any unbought preview.
 /// </summary>
 void desactivaBarras(){
-		Sprite tempSprite;
-		tempSprite = Resources.Load<Sprite>("cuerpo_off");
-		botSkin.image.sprite = tempSprite;
-		tempSprite = Resources.Load<Sprite>("pelo_off");
-		bothair.image.sprite = tempSprite;
-		tempSprite = Resources.Load<Sprite>("ropa_off");
-		botRopa.image.sprite = tempSprite;
+		botSkin.image.sprite = Resources.Load<Sprite>("cuerpo_off");
+		bothair.image.sprite = Resources.Load<Sprite>("pelo_off");
+		botRopa.image.sprite = Resources.Load<Sprite>("ropa_off");
 
 		barraSkins.SetActive (false);
 		barraPelos.SetActive (false);
@@ -247,9 +243,7 @@ public void botonSkinsPulsado(){
 		desactivaBarras ();
 		barraSkins.SetActive (true);
 		modoTemporal = 0;
-		Sprite tempSprite;
-		tempSprite = Resources.Load<Sprite>("cuerpo_on");
-		botSkin.image.sprite = tempSprite;
+		botSkin.image.sprite = Resources.Load<Sprite>("cuerpo_on");
 	}
 
 public void botonPelosPulsado(){
@@ -257,9 +251,7 @@ public void botonPelosPulsado(){
 		desactivaBarras ();
 		barraPelos.SetActive (true);
 		modoTemporal = 1;
-		Sprite tempSprite;
-		tempSprite = Resources.Load<Sprite>("pelo_on");
-		bothair.image.sprite = tempSprite;
+		bothair.image.sprite = Resources.Load<Sprite>("pelo_on");
 	}
 
 public void botonCamisteasPulsado(){
@@ -269,9 +261,7 @@ public void botonCamisteasPulsado(){
 		// Returns the clothing list to its starting scroll position each time the tab opens.
 		sb.value = 0f;
 		modoTemporal = 2;
-		Sprite tempSprite;
-		tempSprite = Resources.Load<Sprite>("ropa_on");
-		botRopa.image.sprite = tempSprite;
+		botRopa.image.sprite = Resources.Load<Sprite>("ropa_on");
 	}
 /// <summary>
 /// Any modoTemporal other than 0 or 1 falls through to the clothing branch.
